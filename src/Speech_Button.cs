@@ -1,0 +1,9 @@
+using UnityEngine;
+/// <summary>
+/// Holds the option index assigned to this button.
+/// </summary>
+public class Speech_Button : MonoBehaviour
+{
+
+    public int option;
+}
