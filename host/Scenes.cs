@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// The build list, each scene built in code in its plainest form: only the objects, components and
+/// field values that the scripts read.
+/// </summary>
+public static partial class Scenes
+{
+    public static readonly string[] Names =
+    {
+        "Scenes/MainMenu", "Scenes/PongScene", "Scenes/PlatformerScene", "Scenes/TextAdventureScene",
+        "Scenes/FightScene", "Scenes/ShooterScene", "Scenes/ChaseScene", "Scenes/AdventureScene"
+    };
+
+    internal static void Register()
+    {
+        Action[] builds = { MainMenu, PongScene, PlatformerScene, TextAdventureScene, FightScene, ShooterScene, ChaseScene, AdventureScene };
+        Engine.buildList.Clear();
+        Engine.buildList.AddRange(Names.Zip(builds, (name, build) => (name, build)));
+    }
+
+    static GameObject Make(string name, Vector3 position, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = position;
+        return go;
+    }
+
+    static GameObject Make(string name, Vector3 position, params Type[] components)
+    {
+        return Make(name, position, null, components);
+    }
+
+    static GameObject MakeUI(string name, Vector2 position, Transform parent, params Type[] components)
+    {
+        return Make(name, position, parent, components.Prepend(typeof(RectTransform)).ToArray());
+    }
+
+    static TextMeshProUGUI MakeText(string name, Vector2 position, Transform parent, string text)
+    {
+        var label = MakeUI(name, position, parent, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        label.text = text;
+        return label;
+    }
+
+    static Button MakeButton(string name, Vector2 position, Transform parent, UnityAction onClick)
+    {
+        var button = MakeUI(name, position, parent, typeof(Button)).GetComponent<Button>();
+        button.onClick.persistent.Add(onClick);
+        return button;
+    }
+
+    static void MainMenu()
+    {
+        var canvas = MakeUI("Canvas", Vector2.zero, null, typeof(Canvas), typeof(UI_Scaler)).transform;
+        canvas.GetComponent<UI_Scaler>().scaleOffsets = new[] { 0.8f, 1, 1, 1, 1, 1, 1, 1 };
+        var main = MakeUI("MainPanel", Vector2.zero, canvas);
+        MakeText("Title", new Vector2(0, 300), main.transform, "Eight Small Games");
+        MakeText("Prompt", Vector2.zero, main.transform, "Press Return to play, C for credits").gameObject.AddComponent<BlinkingText>();
+        var app = Make("Application", Vector3.zero, typeof(ApplicationControl)).GetComponent<ApplicationControl>();
+        MakeButton("Quit", new Vector2(0, -300), main.transform, app.Quit);
+        var credits = MakeUI("CreditsPanel", Vector2.zero, canvas);
+        credits.SetActive(false);
+        MakeText("Credits", Vector2.zero, credits.transform, "Made by the game developers. Escape to go back");
+        var menu = Make("MainMenu", Vector3.zero, typeof(MainMenu)).GetComponent<MainMenu>();
+        menu.playKey = KeyCode.Return;
+        menu.creditsKey = KeyCode.C;
+        menu.backKey = KeyCode.Escape;
+        menu.mainPanel = main;
+        menu.creditsPanel = credits;
+    }
+
+    static void PongScene()
+    {
+    }
+
+    static void PlatformerScene()
+    {
+    }
+
+    static void TextAdventureScene()
+    {
+    }
+
+    static void FightScene()
+    {
+    }
+
+    static void ShooterScene()
+    {
+    }
+
+    static void ChaseScene()
+    {
+    }
+
+    static void AdventureScene()
+    {
+    }
+}
