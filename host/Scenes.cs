@@ -78,6 +78,42 @@ public static partial class Scenes
 
     static void PongScene()
     {
+        var game = Make("PongGame", Vector3.zero, typeof(PongGame)).GetComponent<PongGame>();
+        game.nextScene = "Scenes/PlatformerScene";
+        game.playerStartPos = new Vector2(-9, 0);
+        game.enemyStartPos = new Vector2(9, 0);
+        game.playerPaddle = PaddlePrefab("PlayerPaddle", true);
+        game.enemyPaddle = PaddlePrefab("EnemyPaddle", false);
+        game.enemyPaddle.GetComponent<Paddle>().animationCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(5, 1));
+        // The serve's force of 25 over this mass makes a ball speed of 10.
+        game.ball = Engine.Prefab(Make("Ball", Vector3.zero, typeof(Ball), typeof(AudioSource), typeof(AudioSource), typeof(Rigidbody2D), typeof(CircleCollider2D)));
+        game.ball.tag = "Ball";
+        game.ball.GetComponent<Rigidbody2D>().gravityScale = 0;
+        game.ball.GetComponent<Rigidbody2D>().mass = 0.05f;
+        game.ball.GetComponent<CircleCollider2D>().radius = 0.25f;
+        game.ball.GetComponent<CircleCollider2D>().sharedMaterial = new PhysicsMaterial2D { bounciness = 1 };
+        game.CutsceneTimeline = Engine.Prefab(Make("CutsceneTimeline", Vector3.zero));
+        foreach (int side in new[] { -1, 1 })
+        {
+            Make(side < 0 ? "BottomWall" : "TopWall", new Vector3(0, 6.5f * side, 0), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(24, 1);
+            var goal = Make(side < 0 ? "PlayerGoal" : "EnemyGoal", new Vector3(11 * side, 0, 0), typeof(Wall), typeof(AudioSource), typeof(BoxCollider2D));
+            goal.GetComponent<Wall>().wallID = side < 0 ? 0 : 1;
+            goal.GetComponent<BoxCollider2D>().size = new Vector2(1, 14);
+            goal.GetComponent<BoxCollider2D>().isTrigger = true;
+        }
+        game.UI = MakeUI("UI", Vector2.zero, null, typeof(Canvas));
+        game.playerScoreText = MakeText("PlayerScore", new Vector2(-200, 400), game.UI.transform, "0");
+        game.emenyScoreText = MakeText("EnemyScore", new Vector2(200, 400), game.UI.transform, "0");
+    }
+
+    static GameObject PaddlePrefab(string name, bool isPlayer)
+    {
+        var paddle = Engine.Prefab(Make(name, Vector3.zero, typeof(Paddle), typeof(Rigidbody2D), typeof(BoxCollider2D)));
+        paddle.tag = "Player";
+        paddle.GetComponent<Paddle>().isPlayer = isPlayer;
+        paddle.GetComponent<Rigidbody2D>().isKinematic = true;
+        paddle.GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 2);
+        return paddle;
     }
 
     static void PlatformerScene()

@@ -111,7 +111,8 @@ namespace UnityEngine
                         var body = Dynamic(a) ? a : b;
                         var other = body == a ? b : a;
                         float depth = Penetration(body, other, out Vector2 normal);
-                        if (depth < -0.001f)
+                        // A contact begins with an overlap and lasts while they still touch.
+                        if (depth < -0.001f || depth <= 0 && !touching.Contains((a, b)))
                         {
                             continue;
                         }

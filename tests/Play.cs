@@ -12,7 +12,7 @@ static class Play
 {
     public static GameObject Find(string name)
     {
-        return Engine.objects.First(go => go.name == name);
+        return Engine.objects.FirstOrDefault(go => go.name == name);
     }
 
     public static T Find<T>(string name)
