@@ -118,6 +118,29 @@ public static partial class Scenes
 
     static void PlatformerScene()
     {
+        var hazard = Make("PaddleEnemy", new Vector3(-6, 1, 0), typeof(PaddleEnemy), typeof(Rigidbody2D), typeof(BoxCollider2D));
+        hazard.GetComponent<PaddleEnemy>().startPosition = new Vector2(-6, 1);
+        hazard.GetComponent<PaddleEnemy>().speed = 2;
+        hazard.GetComponent<Rigidbody2D>().isKinematic = true;
+        hazard.GetComponent<BoxCollider2D>().size = new Vector2(1, 3);
+        hazard.GetComponent<BoxCollider2D>().isTrigger = true;
+        var mario = Engine.Prefab(Make("Mario", new Vector3(0, 1, 0), typeof(Mario), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AudioSource), typeof(AudioSource), typeof(SpriteRenderer)));
+        mario.tag = "Player";
+        mario.GetComponent<Mario>().maxSpeed = 5;
+        mario.GetComponent<Rigidbody2D>().gravityScale = 4;
+        mario.GetComponent<Mario>().xBound = -3;
+        mario.GetComponent<Mario>().texture = new Texture2D(1, 1) { name = "Runner" };
+        var camera = Make("MainCamera", new Vector3(0, 2, -10), typeof(Camera), typeof(SuperMarioGame), typeof(FollowCamera));
+        camera.tag = "MainCamera";
+        camera.GetComponent<SuperMarioGame>().MarioObject = mario;
+        camera.GetComponent<SuperMarioGame>().PaddleEnemy = hazard;
+        // Solid ground from -5 to 10 and from 13 to 30, with a gap to fall through between.
+        Make("Ground", new Vector3(2.5f, -0.5f, 0), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(15, 1);
+        Make("FarGround", new Vector3(21.5f, -0.5f, 0), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(17, 1);
+        var finish = Make("FinishLine", new Vector3(28, 2, 0), typeof(FinishLine), typeof(BoxCollider2D));
+        finish.GetComponent<FinishLine>().nextScene = "Scenes/TextAdventureScene";
+        finish.GetComponent<BoxCollider2D>().size = new Vector2(1, 6);
+        finish.GetComponent<BoxCollider2D>().isTrigger = true;
     }
 
     static void TextAdventureScene()

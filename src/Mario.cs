@@ -100,7 +100,7 @@ public class Mario : MonoBehaviour
         else if (Input.GetKey(leftKey))
         {
             // check if velocity is lass than Max Speed, if yes then increase speed.
-            if (velocity.x >= -maxSpeed)
+            if (velocity.x <= -maxSpeed)
             {
                 velocity.x = -maxSpeed;
             }
