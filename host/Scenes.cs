@@ -145,6 +145,28 @@ public static partial class Scenes
 
     static void TextAdventureScene()
     {
+        var root = Make("Cave", Vector3.zero, typeof(TextAdventure_Item), typeof(TextAdventure_Controller));
+        Story(root, "", "You wake in a dark cave. Paths lead north and east.").helpMessageForNextAction = "Try: north";
+        var north = Make("North", Vector3.zero, root.transform, typeof(TextAdventure_Item));
+        Story(north, "north,go north", "A cold river blocks the way. A boat lies on the bank.").helpMessageForNextAction = "Try: take boat";
+        Story(Make("Boat", Vector3.zero, north.transform, typeof(TextAdventure_Item)), "take boat,boat", "You row across into daylight. The end.").isEnd = true;
+        var east = Story(Make("East", Vector3.zero, root.transform, typeof(TextAdventure_Item)), "east,go east", "A wall with a map painted on it.");
+        east.image = new Sprite { name = "Map" };
+        var canvas = MakeUI("Canvas", Vector2.zero, null, typeof(Canvas)).transform;
+        var controller = root.GetComponent<TextAdventure_Controller>();
+        controller.displayText = MakeText("Story", new Vector2(0, 200), canvas, "");
+        controller.displayImage = MakeUI("Picture", new Vector2(0, -100), canvas, typeof(Image)).GetComponent<Image>();
+        controller.inputField = MakeUI("Input", new Vector2(0, -400), canvas, typeof(TMP_InputField)).GetComponent<TMP_InputField>();
+        controller.inputField.onSubmit.persistent.Add(new UnityAction<string>(controller.Submit));
+        controller.nextScene = "Scenes/FightScene";
+    }
+
+    static TextAdventure_Item Story(GameObject go, string inputs, string content)
+    {
+        var item = go.GetComponent<TextAdventure_Item>();
+        item.inputs = inputs.Split(',');
+        item.content = content;
+        return item;
     }
 
     static void FightScene()
