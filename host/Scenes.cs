@@ -171,6 +171,32 @@ public static partial class Scenes
 
     static void FightScene()
     {
+        var canvas = MakeUI("Canvas", Vector2.zero, null, typeof(Canvas)).transform;
+        var intro = Make("StartSequence", Vector3.zero, typeof(MK_StartSequnce), typeof(AudioSource)).GetComponent<MK_StartSequnce>();
+        intro.round = (RectTransform)MakeText("Round", Vector2.zero, canvas, "Round 1").transform;
+        intro.fight = (RectTransform)MakeUI("Fight", Vector2.zero, canvas, typeof(Image)).transform;
+        intro.fight.gameObject.SetActive(false);
+        intro.fightImage = intro.fight.GetComponent<Image>();
+        intro.source = intro.GetComponent<AudioSource>();
+        intro.texture = new Texture2D(1, 1) { name = "FightSign" };
+        var sound = Make("SoundManager", Vector3.zero, typeof(MK_SoundManager), typeof(AudioSource)).GetComponent<MK_SoundManager>();
+        sound.source = sound.GetComponent<AudioSource>();
+        sound.bank = new[] { "swing", "punch hit", "kick hit", "player hurt", "enemy punch" }.Select(n => new AudioClip { name = n }).ToArray();
+        var player = Make("Player", new Vector3(-3, 0, 0), typeof(MortalKombat_Controller), typeof(SpriteRenderer)).GetComponent<MortalKombat_Controller>();
+        var opponent = Make("Opponent", new Vector3(3, 0, 0), typeof(MK_AI), typeof(SpriteRenderer)).GetComponent<MK_AI>();
+        player.rend = player.GetComponent<SpriteRenderer>();
+        player.texture = new Texture2D(1, 1) { name = "Fighter" };
+        player.line = opponent.gameObject;
+        player.healthSlide = MakeUI("PlayerHealth", new Vector2(-500, 450), canvas, typeof(Slider)).GetComponent<Slider>();
+        opponent.rend = opponent.GetComponent<SpriteRenderer>();
+        opponent.texture = new Texture2D(1, 1) { name = "Opponent" };
+        opponent.player = player.gameObject;
+        opponent.healthSlide = MakeUI("OpponentHealth", new Vector2(500, 450), canvas, typeof(Slider)).GetComponent<Slider>();
+        opponent.endPanel = MakeUI("EndPanel", Vector2.zero, canvas, typeof(End_Control));
+        opponent.endPanel.SetActive(false);
+        MakeButton("End", Vector2.zero, opponent.endPanel.transform, opponent.endPanel.GetComponent<End_Control>().End);
+        opponent.controlsText = MakeText("ControlsText", new Vector2(0, -450), canvas, "Release Space punch, LeftControl kick, LeftAlt block; A D move").gameObject;
+        opponent.controlsText.AddComponent<ControlsText>().lifetime = 8;
     }
 
     static void ShooterScene()

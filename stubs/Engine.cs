@@ -41,11 +41,10 @@ namespace UnityEngine
 
         internal static void Load(int index)
         {
-            foreach (var go in objects)
+            foreach (var go in objects.ToArray())
             {
-                go.destroyed = true;
+                Remove(go);
             }
-            objects = new List<GameObject>();
             coroutines.Clear();
             invokes.Clear();
             destroyQueue.Clear();
