@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -201,6 +202,30 @@ public static partial class Scenes
 
     static void ShooterScene()
     {
+        var player = Make("Player", new Vector3(0, 1, 0), typeof(Controller_Wolfenstein), typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource));
+        player.GetComponent<Rigidbody>().useGravity = false;
+        player.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        Make("MainCamera", new Vector3(0, 0.6f, 0), player.transform, typeof(Camera)).tag = "MainCamera";
+        var guard = Make("Guard", new Vector3(0, 0, 12), typeof(Wolf_AI), typeof(NavMeshAgent), typeof(AudioSource), typeof(AudioSource), typeof(BoxCollider));
+        guard.tag = "AI";
+        guard.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        guard.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        var ai = guard.GetComponent<Wolf_AI>();
+        ai.player = player;
+        ai.texture = new Texture2D(1, 1) { name = "Guard" };
+        ai.rend = Make("GuardSprite", new Vector3(0, 1, 0), guard.transform, typeof(SpriteRenderer), typeof(Billboard)).GetComponent<SpriteRenderer>();
+        ai.waypionts = new[] { new Vector3(0, 0, 12), new Vector3(4, 0, 12), new Vector3(4, 0, 16) }
+            .Select((p, i) => Make("Waypoint" + i, p).transform).ToArray();
+        // The pillar stands between the player's start and the guard's patrol.
+        Make("Pillar", new Vector3(0, 1, 6), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        Make("EastWall", new Vector3(8, 1, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(0.5f, 2, 40);
+        var door = Make("Door", new Vector3(-5, 1, 0), typeof(Wolf_Door), typeof(AudioSource), typeof(BoxCollider));
+        door.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+        door.GetComponent<BoxCollider>().isTrigger = true;
+        door.GetComponent<Wolf_Door>().player = player;
+        door.GetComponent<Wolf_Door>().doorModel = Make("DoorPanel", new Vector3(-6.5f, 1, 0), typeof(BoxCollider));
+        var canvas = MakeUI("Canvas", Vector2.zero, null, typeof(Canvas)).transform;
+        MakeText("ControlsText", new Vector2(0, -450), canvas, "W S walk, A D turn, Space shoots").gameObject.AddComponent<ControlsText>().lifetime = 8;
     }
 
     static void ChaseScene()
