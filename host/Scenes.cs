@@ -230,6 +230,20 @@ public static partial class Scenes
 
     static void ChaseScene()
     {
+        var bobby = Make("Bobby", Vector3.zero, typeof(Bobby_Controller), typeof(Rigidbody), typeof(AudioSource), typeof(Animator), typeof(BoxCollider));
+        bobby.tag = "Player";
+        bobby.GetComponent<Rigidbody>().useGravity = false;
+        bobby.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        bobby.GetComponent<Bobby_Controller>().rb = bobby.GetComponent<Rigidbody>();
+        bobby.GetComponent<Bobby_Controller>().anim = bobby.GetComponent<Animator>();
+        var camera = Make("MainCamera", new Vector3(0, 3, -5), typeof(Camera), typeof(SmoothFollow));
+        camera.tag = "MainCamera";
+        camera.GetComponent<SmoothFollow>().target = bobby.transform;
+        var chaser = Make("Chaser", new Vector3(0, 0, 8), typeof(Silent_AI), typeof(NavMeshAgent), typeof(AudioSource), typeof(BoxCollider));
+        chaser.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        chaser.GetComponent<BoxCollider>().isTrigger = true;
+        chaser.GetComponent<Silent_AI>().player = bobby.transform;
+        chaser.GetComponent<Silent_AI>().nextScene = "Scenes/AdventureScene";
     }
 
     static void AdventureScene()
