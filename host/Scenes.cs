@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -248,5 +249,50 @@ public static partial class Scenes
 
     static void AdventureScene()
     {
+        Make("EventSystem", Vector3.zero, typeof(EventSystem));
+        Make("Ground", new Vector3(0, -0.5f, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(40, 1, 40);
+        var rig = Make("CameraRig", Vector3.zero, typeof(Camera_Controller)).GetComponent<Camera_Controller>();
+        rig.tiltCenter = Make("TiltCenter", Vector3.zero, rig.transform).transform;
+        rig.tiltCenter.localRotation = Quaternion.Euler(60, 0, 0);
+        rig.camCenter = Make("CamCenter", new Vector3(0, 0, -12), rig.tiltCenter).transform;
+        var camera = Make("MainCamera", Vector3.zero, rig.camCenter, typeof(Camera));
+        camera.tag = "MainCamera";
+        var player = Make("Player", Vector3.zero, typeof(Player_Controller), typeof(NavMeshAgent), typeof(Animator)).GetComponent<Player_Controller>();
+        player.anim = player.GetComponent<Animator>();
+        player.mainCam = camera.GetComponent<Camera>();
+        var sage = Make("Sage", new Vector3(4, 0, 4), typeof(Interact_Object), typeof(BoxCollider)).GetComponent<Interact_Object>();
+        sage.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        sage.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        sage.interactPoint = Make("InteractPoint", new Vector3(0, 0, -1.5f), sage.transform).transform;
+        sage.interactEvent.persistent.Add(new UnityAction(sage.StartConversation));
+        // Back under the root has no option two levels up, so it closes the box.
+        sage.converstaion = Speech(sage.transform, "Hello", "Sage", "Welcome, traveller. What brings you here?");
+        var boat = Speech(sage.converstaion.transform, "Ask about the boat", "", "It floats by the shore. Anything else?");
+        Speech(boat.transform, "Back", "", "");
+        Speech(sage.converstaion.transform, "Back", "", "");
+        Speech(sage.converstaion.transform, "Exit", "", "");
+        var canvas = MakeUI("Canvas", Vector2.zero, null, typeof(Canvas)).transform;
+        var talk = Make("Conversation", Vector3.zero, typeof(ConversationSystem)).GetComponent<ConversationSystem>();
+        talk.panel = (RectTransform)MakeUI("Panel", new Vector2(0, 350), canvas).transform;
+        talk.buttonsCenter = MakeUI("Buttons", new Vector2(0, -100), talk.panel).transform;
+        talk.text = MakeText("Text", new Vector2(0, 100), talk.panel, "");
+        talk.nameText = MakeText("Name", new Vector2(0, 200), talk.panel, "");
+        talk.textAnimationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        talk.buttionOptionPrefab = MakeUI("OptionButton", Vector2.zero, null, typeof(Button), typeof(Speech_Button));
+        MakeText("Label", Vector2.zero, talk.buttionOptionPrefab.transform, "");
+        Engine.Prefab(talk.buttionOptionPrefab);
+        var hull = Make("Boat", new Vector3(10, 0.5f, 0), typeof(Rigidbody));
+        foreach (int side in new[] { -1, 1 })
+        {
+            Make("Floater", new Vector3(side, 0, 0), hull.transform, typeof(Floater)).GetComponent<Floater>().floatPower = 3;
+        }
+    }
+
+    static Speech_Option Speech(Transform parent, string name, string speakerName, string content)
+    {
+        var option = Make(name, Vector3.zero, parent, typeof(Speech_Option)).GetComponent<Speech_Option>();
+        option.speakerName = speakerName;
+        option.content = content;
+        return option;
     }
 }

@@ -19,4 +19,9 @@ static class Play
     {
         return Find(name).GetComponent<T>();
     }
+
+    public static void Near(Vector3 expected, Vector3 actual, float within)
+    {
+        Assert.True(Vector3.Distance(expected, actual) <= within, actual + " is not near " + expected);
+    }
 }
