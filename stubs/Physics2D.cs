@@ -47,7 +47,7 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
 
-        internal override Vector2 HalfSize => Vector2.zero + new Vector2(radius, radius) * Mathf.Abs(transform.lossyScale.x);
+        internal override Vector2 HalfSize => new Vector2(radius, radius) * Mathf.Abs(transform.lossyScale.x);
     }
 
     public struct ContactPoint2D
@@ -75,7 +75,7 @@ namespace UnityEngine
             {
                 if (!body.isKinematic)
                 {
-                    body.velocity += gravity * body.gravityScale * dt + body.force * 0.02f / body.mass;
+                    body.velocity += gravity * body.gravityScale * dt + body.force * (0.02f / body.mass);
                 }
                 body.force = Vector2.zero;
                 body.transform.position += (Vector3)(body.velocity * dt);

@@ -58,7 +58,6 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
     }
 }
 
