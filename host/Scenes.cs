@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// The build list, each scene built in code in its plainest form: only the objects, components and
 /// field values that the scripts read.
 /// </summary>
-public static partial class Scenes
+public static class Scenes
 {
     public static readonly string[] Names =
     {
@@ -51,11 +51,9 @@ public static partial class Scenes
         return label;
     }
 
-    static Button MakeButton(string name, Vector2 position, Transform parent, UnityAction onClick)
+    static void MakeButton(string name, Vector2 position, Transform parent, UnityAction onClick)
     {
-        var button = MakeUI(name, position, parent, typeof(Button)).GetComponent<Button>();
-        button.onClick.persistent.Add(onClick);
-        return button;
+        MakeUI(name, position, parent, typeof(Button)).GetComponent<Button>().onClick.persistent.Add(onClick);
     }
 
     static void MainMenu()
@@ -129,6 +127,7 @@ public static partial class Scenes
         var mario = Engine.Prefab(Make("Mario", new Vector3(0, 1, 0), typeof(Mario), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AudioSource), typeof(AudioSource), typeof(SpriteRenderer)));
         mario.tag = "Player";
         mario.GetComponent<Mario>().maxSpeed = 5;
+        // Four times gravity keeps a held jump a few units high.
         mario.GetComponent<Rigidbody2D>().gravityScale = 4;
         mario.GetComponent<Mario>().xBound = -3;
         mario.GetComponent<Mario>().texture = new Texture2D(1, 1) { name = "Runner" };
