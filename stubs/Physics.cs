@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1;
         internal Vector3 force;
 
         public void AddForceAtPosition(Vector3 f, Vector3 position)
@@ -66,9 +64,9 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (var body in Engine.Active<Rigidbody>().Where(b => !b.isKinematic))
+            foreach (var body in Engine.Active<Rigidbody>())
             {
-                body.velocity += (body.useGravity ? gravity : Vector3.zero) * dt + body.force * (dt / body.mass);
+                body.velocity += (body.useGravity ? gravity : Vector3.zero) * dt + body.force * dt;
                 body.force = Vector3.zero;
                 body.transform.position += body.velocity * dt;
             }
@@ -143,7 +141,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        const float fieldOfView = 60;
 
         public static Camera main => Engine.Active<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 

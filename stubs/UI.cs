@@ -8,7 +8,6 @@ namespace UnityEngine
     // No sound device: plays are only counted and flagged.
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         internal int plays;
 
         public bool isPlaying { get; private set; }
