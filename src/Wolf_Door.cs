@@ -53,13 +53,15 @@ public class Wolf_Door : MonoBehaviour
     IEnumerator OpenDoor() {
         openAudio.Play();
 
+        // Opening starts from wherever the door currently sits, so a half-closed door reopens
+        // smoothly.
+        var start = doorModel.transform.position;
+
         float lerpTime = 0f;
 
         while (lerpTime < 1f) {
             lerpTime += Time.deltaTime;
-            // Always lerps from the closed position, so reopening a half-closed door snaps it back
-            // to closed first.
-            doorModel.transform.position = Vector3.Lerp(startPos, startPos + doorModel.transform.right * -1.8f, lerpTime);
+            doorModel.transform.position = Vector3.Lerp(start, startPos + doorModel.transform.right * -1.8f, lerpTime);
             yield return null;
         }
 
