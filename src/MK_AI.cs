@@ -177,9 +177,7 @@ public class MK_AI : MonoBehaviour
         {
             if (anger > 3)
             {
-                // Calling the iterator without StartCoroutine runs none of its body, so inAction
-                // stays as it was.
-                Punch();
+                StartCoroutine(Punch());
                 while (inAction)
                 {
                     yield return null;
