@@ -95,11 +95,11 @@ public class MK_AI : MonoBehaviour
         }
 
         yield return new WaitForSeconds(0.4f);
+        inAction = false;
         // Restarts the stored enumerators, which continue from where they were suspended rather
         // than from the start.
         StartCoroutine(idle);
         StartCoroutine(ai);
-        inAction = false;
     }
     
 

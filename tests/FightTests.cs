@@ -83,6 +83,18 @@ public class FightTests
     }
 
     [Fact]
+    public void AHitWhileItRestsAfterAPunchLeavesOnePunchAtATime()
+    {
+        var game = CloseUp(1);
+        game.Run("250");
+        Opponent.GetPunched(0);
+        game.Run("100");
+        Assert.Equal(0.64f, Player.health, 4);
+        // Its two punches, each a swing and a hurt; no third punch alongside the second.
+        Assert.Equal(4, Sounds);
+    }
+
+    [Fact]
     public void ReleasedKeysPunchKickAndBlockAndTheSlidersFollow()
     {
         var game = CloseUp(1);
