@@ -84,8 +84,9 @@ public class Game
             }
             for (int i = 0; i < frames && !HasQuit; i++)
             {
-                Step(keys, touches.Select(t => new Touch
+                Step(keys, touches.Select((t, finger) => new Touch
                 {
+                    fingerId = finger,
                     position = new Vector2(t[0] + i * t[2], t[1] + i * t[3]),
                     deltaPosition = i == 0 ? Vector2.zero : new Vector2(t[2], t[3]),
                     phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved

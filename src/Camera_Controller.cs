@@ -22,7 +22,7 @@ public class Camera_Controller : MonoBehaviour
     {
         // Orbiting is blocked over UI and during a conversation, so dragging on dialogue buttons
         // never turns the camera.
-        if (EventSystem.current.IsPointerOverGameObject() || Player_Controller.isConversation) return;
+        if (EventSystem.current.IsPointerOverGameObject() || (Input.touchCount > 0 && EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) || Player_Controller.isConversation) return;
 
         // Cleared every frame, so the flag only holds while a single-finger drag is in progress
         // this frame.

@@ -31,7 +31,7 @@ public class Player_Controller : MonoBehaviour
     void Update()
     {
         // Ignores input over UI and during dialogue; the walk animation speed is also frozen then.
-        if (EventSystem.current.IsPointerOverGameObject() || isConversation) return;
+        if (EventSystem.current.IsPointerOverGameObject() || (Input.touchCount > 0 && EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) || isConversation) return;
 
         anim.SetFloat("Speed", agent.velocity.magnitude);
 

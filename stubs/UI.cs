@@ -146,10 +146,11 @@ namespace UnityEngine.EventSystems
             current = this;
         }
 
-        // True on a frame where the host clicks a UI button.
-        public bool IsPointerOverGameObject()
+        // True for the mouse (pointer -1) on a frame where the host clicks a UI button; the host's
+        // touches never land on UI.
+        public bool IsPointerOverGameObject(int pointerId = -1)
         {
-            return pointerOverUI;
+            return pointerId == -1 && pointerOverUI;
         }
     }
 }
