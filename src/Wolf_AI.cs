@@ -28,7 +28,7 @@ public class Wolf_AI : MonoBehaviour
 
 
     Sprite[] sprites;
-    int freame = 0;
+    int frame = 0;
 
     NavMeshAgent agent;
 
@@ -69,7 +69,7 @@ public class Wolf_AI : MonoBehaviour
         {
             yield return new WaitForSeconds(0.1f);
 
-            freame += 8;
+            frame += 8;
 
 
             // Signed angle from the enemy's forward to the player, negative when the player is on
@@ -82,13 +82,13 @@ public class Wolf_AI : MonoBehaviour
 
             // Frame rows step in eights, with the angle divided by 45 picking the column; a player
             // straight ahead at step 8 selects sprite 8.
-            int i = freame + Mathf.RoundToInt(a / 45f);
+            int i = frame + Mathf.RoundToInt(a / 45f);
 
             // Indices wrap below 40; a negative angle at step 0 would give a negative index.
             if (i >= 40)
             {
                 i -= 40;
-                freame = 0;
+                frame = 0;
             }
 
 
