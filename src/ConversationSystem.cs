@@ -28,7 +28,7 @@ public class ConversationSystem : MonoBehaviour
     [Header("Testing")]
     public Speech_Option testOption;
 
-    private float yPositon = 0;
+    private float yPosition = 0;
 
     Coroutine display;
     /// <summary>
@@ -63,22 +63,22 @@ public class ConversationSystem : MonoBehaviour
     {
         // If the panel is already shown it first slides out from 1 to 0; otherwise the slide-out
         // loop is skipped.
-        if (isShown) yPositon = 1;
-        else yPositon = 0;
+        if (isShown) yPosition = 1;
+        else yPosition = 0;
 
-        while (yPositon > 0)
+        while (yPosition > 0)
         {
             isAnimating = true;
-            yPositon -= Time.deltaTime*speed;
-            // With yPositon in 0..1, the panel's y is curve(y) * ySize + yOffset; for example 1
+            yPosition -= Time.deltaTime*speed;
+            // With yPosition in 0..1, the panel's y is curve(y) * ySize + yOffset; for example 1
             // gives 1000 + 350 = 1350 with the defaults.
-            panel.anchoredPosition = new Vector2(0, textAnimationCurve.Evaluate(yPositon) * ySize + yOffset);
+            panel.anchoredPosition = new Vector2(0, textAnimationCurve.Evaluate(yPosition) * ySize + yOffset);
             yield return null;
         }
         isAnimating = false;
         isShown = false;
-        yPositon = 0;
-        panel.anchoredPosition = new Vector2(0, yPositon * ySize + yOffset);
+        yPosition = 0;
+        panel.anchoredPosition = new Vector2(0, yPosition * ySize + yOffset);
 
         // Old buttons are removed before the next node's buttons are built, so the two sets never
         // overlap.
@@ -109,17 +109,17 @@ public class ConversationSystem : MonoBehaviour
 
         SetupButtons();
 
-        while (yPositon < 1)
+        while (yPosition < 1)
         {
             isAnimating = true;
-            yPositon += Time.deltaTime * speed;
-            panel.anchoredPosition = new Vector2(0, textAnimationCurve.Evaluate(yPositon) * ySize + yOffset);
+            yPosition += Time.deltaTime * speed;
+            panel.anchoredPosition = new Vector2(0, textAnimationCurve.Evaluate(yPosition) * ySize + yOffset);
             yield return null;
         }
         isAnimating = false;
         isShown = true;
-        yPositon = 1;
-        panel.anchoredPosition = new Vector2(0, yPositon * ySize + yOffset);
+        yPosition = 1;
+        panel.anchoredPosition = new Vector2(0, yPosition * ySize + yOffset);
         // Set only after the slide-in finishes, which blocks walking and camera input until the
         // dialogue closes.
         Player_Controller.isConversation = true;
@@ -129,19 +129,19 @@ public class ConversationSystem : MonoBehaviour
     {
         if (isShown)
         {
-            yPositon = 1;
+            yPosition = 1;
             isAnimating = true;
-            while (yPositon > 0)
+            while (yPosition > 0)
             {
-                yPositon -= Time.deltaTime * speed;
+                yPosition -= Time.deltaTime * speed;
                 // Unlike the display animation this omits yOffset, so the panel closes toward y =
                 // 0.
-                panel.anchoredPosition = new Vector2(0, textAnimationCurve.Evaluate(yPositon) * ySize);
+                panel.anchoredPosition = new Vector2(0, textAnimationCurve.Evaluate(yPosition) * ySize);
                 print("Closing");
                 yield return null;
             }
-            yPositon = 0;
-            panel.anchoredPosition = new Vector2(0, yPositon * ySize);
+            yPosition = 0;
+            panel.anchoredPosition = new Vector2(0, yPosition * ySize);
             isAnimating = false;
             isShown = false;
             print("Closed");
