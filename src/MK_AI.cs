@@ -57,10 +57,10 @@ public class MK_AI : MonoBehaviour
         // A hit cancels everything, including an in-progress punch, so the punch never resets
         // anger or inAction.
         StopAllCoroutines();
-        StartCoroutine(GetttinPunched(force));
+        StartCoroutine(GettingPunched(force));
     }
 
-    IEnumerator GetttinPunched(float force)
+    IEnumerator GettingPunched(float force)
     {
         inAction = true;
         anger++;
