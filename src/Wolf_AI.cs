@@ -268,7 +268,7 @@ public class Wolf_AI : MonoBehaviour
         if(health < 0)
         {
 
-            int rand = UnityEngine.Random.Range(0, 2);
+            int rand = Random.Range(0, 2);
 
             if(rand == 0){
                 dieAudio1.Play();
