@@ -56,7 +56,7 @@ public class Mario : MonoBehaviour
 
         // Sprites load from a Resources path equal to the texture's name, so the sheet must sit in
         // a Resources folder under that name.
-        sprites = Resources.LoadAll<Sprite>((texture.name));
+        sprites = Resources.LoadAll<Sprite>(texture.name);
 
         print(sprites.Length);
 
